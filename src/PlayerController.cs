@@ -145,6 +145,7 @@ public class PlayerController : MonoBehaviour
             // Objects on layer 5 never do damage.
             if (other.gameObject.layer != 5)
             {
+                enemy.Attack();
                 hp -= 1;
                 if(hp <= 0)
                 {
