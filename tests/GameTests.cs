@@ -176,6 +176,8 @@ public class GameTests
         Assert.True(Host.Alive(guard));
         Assert.True(X(guard) < -9);
         Assert.True(PlayerStands);
+        host.Run("touch 900 ended");
+        Assert.Equal(Time.time, Swing.stateTime);
     }
 
     [Fact]
