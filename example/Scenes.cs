@@ -48,7 +48,10 @@ public static class Scenes
         Make("SceneManager").AddComponent<Scene>().bgSpeed = 15;
         Make("ScreenController").AddComponent<ScreenController>();
 
+        // Clickable, so it has a collider: over the whole view, on layer 5, which does the player no harm.
         GameObject window = Make("PauseWindow", active: false);
+        window.layer = 5;
+        window.AddComponent<BoxCollider2D>().size = new Vector2(32, 16);
         window.AddComponent<PauseMenu>();
         Make("Restart", window).AddComponent<RestartLevel>();
         Make("Menu", window).AddComponent<MainMenuBtn>();

@@ -107,6 +107,9 @@ public class EnemyManager : MonoBehaviour {
 	}
 
 	IEnumerator GenerateEnemy(EnemyS e) {
+		// An enemy is counted as soon as it is due, so EventManager waits for it to appear and leave
+		// before the level is won.
+		EventManager.Instance.EnemyActivate();
 		yield return new WaitForSeconds (e.timeline);
 		
 		List<GameObject> l = null;
@@ -145,9 +148,6 @@ public class EnemyManager : MonoBehaviour {
 		}
 		
 		enemy.GetComponent<Enemy> ().Init ();
-        // An enemy is counted only once it is active, so EventManager waits for it to leave before
-        // the level is won.
-        EventManager.Instance.EnemyActivate();
 	}
 
 	/// <summary>
@@ -196,8 +196,8 @@ public class EnemyManager : MonoBehaviour {
 				var enemyS = new EnemyS();
 				
 				enemyS.type = enemy ["name"].InnerText;
-				// timeLine is parsed with the current culture's decimal separator.
-				enemyS.timeline = System.Convert.ToSingle(enemy["timeLine"].InnerText);
+				// timeLine is written with a dot whatever the system's culture.
+				enemyS.timeline = System.Convert.ToSingle(enemy["timeLine"].InnerText, System.Globalization.CultureInfo.InvariantCulture);
 				
 				situation.EnemyList.Add (enemyS);
 			}

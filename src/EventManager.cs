@@ -17,7 +17,7 @@ public class EventManager : MonoBehaviour {
 	void Start () {
 		Instance = this;
         pLvl.gameObject.GetComponent<TextMesh>().text
-           = "Lvl: 1 / " + PlayerPrefs.GetInt("PlayerLvl");
+           = "Lvl: " + (GameStart.Instance ? GameStart.Instance.startLevel : "1") + " / " + PlayerPrefs.GetInt("PlayerLvl");
 	}
 	
 	/// <summary>

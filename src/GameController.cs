@@ -114,7 +114,7 @@ public class GameController : MonoBehaviour
                 {
                     player.HitL();
                 }
-                else if (Input.GetKey(KeyCode.H))
+                else if (Input.GetKeyDown(KeyCode.H))
                 {
                     PauseGame();
                 }

@@ -25,11 +25,10 @@ public class MonsterHand : EnemyGround
     {
         base.FixedUpdate();
 
-        // underground is never cleared, so Spawn plays again on every physics step while the hand
-        // is alive past x = 18.
+        // Spawn plays once, on the first physics step that the alive hand is past x = 18.
         if (underground && alive && pos.x < 18f)
         {
-            underground = true;
+            underground = false;
             anim.Play("Spawn");
         }
     }
@@ -57,5 +56,6 @@ public class MonsterHand : EnemyGround
     {
         base.Init();
         speed = sceneSpeed + 0.1f;
+        underground = true;
     }
 }

@@ -123,9 +123,9 @@ public class PlayerController : MonoBehaviour
         if(block) return; // blocked
         
         Enemy enemy = other.GetComponent<Enemy>();
-        // During a swing the hand side sets the damage type: left is club, right is axe, anything
-        // else kills outright.
-        if (dude.hitter)
+        // A swing hits only an enemy, and its hand side sets the damage type: left is club, right is
+        // axe, anything else kills outright.
+        if (dude.hitter && enemy != null)
         {
             if (dude.hitL)
             {
@@ -145,7 +145,7 @@ public class PlayerController : MonoBehaviour
             // Objects on layer 5 never do damage.
             if (other.gameObject.layer != 5)
             {
-                enemy.Attack();
+                if (enemy != null) enemy.Attack();
                 hp -= 1;
                 if(hp <= 0)
                 {

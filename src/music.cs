@@ -10,13 +10,13 @@ public class music : MonoBehaviour {
     public AudioSource source;
 
     /// <summary>
-    /// Keeps the first instance and destroys any duplicate, though Instance is still set to the
-    /// duplicate afterwards.
+    /// Keeps the first instance and destroys any duplicate.
     /// </summary>
     void Awake() 
     { 
         if (Instance != null && Instance != this) { 
             Destroy(gameObject); 
+            return;
         }
         Instance = this; 
     } 

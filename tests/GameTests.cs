@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -18,6 +19,7 @@ public class GameTests
     void Boot(bool touch = false)
     {
         Console.SetOut(log);
+        Console.SetError(log);
         host = new Host(touch, log);
     }
 
@@ -91,7 +93,7 @@ public class GameTests
         host.Run("click PauseWindow");
         Assert.False(Paused);
         Assert.Null(Text("pauseTxt"));
-        host.Run("press H");
+        host.Run("press H 0.5");
         Assert.True(Paused);
         Assert.Equal("- Click to Play -", Text("pauseTxt"));
         host.Run("press Space");
@@ -114,19 +116,37 @@ public class GameTests
     [Fact]
     public void LevelOneSendsItsEnemiesAsItsDataSaysAndReusesOneThatLeft()
     {
-        Play();
-        host.Run("click PauseWindow");
-        var spawned = new List<Enemy>();
-        var fresh = new HashSet<Enemy>();
-        Fight(() =>
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE"); // the data's 4.5 s stays 4.5 s where a comma is the decimal sign
+        try
         {
-            HashSet<Enemy> now = Enemies.Where(e => Host.Alive(e) && X(e) == 20).ToHashSet();
-            spawned.AddRange(now.Except(fresh));
-            fresh = now;
-            return EnemyManager.Instance.lvl_ptr == "2";
-        });
-        Assert.Equal(new[] { "Lamphead", "Lamphead", "MonsterHand", "Lamphead" }, spawned.Select(e => e.GetType().Name));
-        Assert.Same(spawned[0], spawned[3]);
+            Play();
+            host.Run("click PauseWindow");
+            var spawned = new List<Enemy>();
+            var fresh = new HashSet<Enemy>();
+            var risen = new HashSet<float>();
+            Fight(() =>
+            {
+                HashSet<Enemy> now = Enemies.Where(e => Host.Alive(e) && X(e) == 20).ToHashSet();
+                spawned.AddRange(now.Except(fresh));
+                fresh = now;
+                foreach (Enemy hand in Enemies.OfType<MonsterHand>().Where(e => Host.Alive(e) && X(e) < 18))
+                    risen.Add(hand.transform.FindChild("MonsterHand").GetComponent<Animator>().stateTime);
+                return spawned.Count == 4 && !Host.Alive(spawned[3]) && X(spawned[3]) < -38;
+            });
+            Assert.Equal("1", EnemyManager.Instance.lvl_ptr); // not won while the last one was still due
+            Assert.Equal(new[] { "Lamphead", "Lamphead", "MonsterHand", "Lamphead" }, spawned.Select(e => e.GetType().Name));
+            Assert.Same(spawned[0], spawned[3]);
+            Assert.Single(risen); // the hand rises once
+
+            host.Run("press P"); // still swinging when the last one leaves and the window shows the win
+            Until(() => EnemyManager.Instance.lvl_ptr == "2", 1);
+            Assert.DoesNotContain("Exception", log.ToString());
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 
     [Fact]
