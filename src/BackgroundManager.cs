@@ -69,7 +69,6 @@ public class BackgroundManager : MonoBehaviour {
 		newBg.GetComponent<SpriteRenderer> ().sortingOrder = sortLayer;
 		bgs.Add (newBg);
 
-		Bounds bounds = newBg.GetComponent<Renderer> ().bounds;
 		float prefab_width = 12.5f;
 		x += prefab_width;
 		newBg.transform.position = new Vector3 (x, height, depth);

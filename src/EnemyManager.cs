@@ -87,8 +87,7 @@ public class EnemyManager : MonoBehaviour {
 				if (enemy_ptr < Situations[sit_ptr].EnemyList.Count) {
 					EnemyS e = Situations[sit_ptr].EnemyList[enemy_ptr];
 					
-					float t = e.timeline;
-					genTime = Time.time + t;
+					genTime = Time.time + e.timeline;
 					StartCoroutine(GenerateEnemy(e));
 					enemy_ptr++;
 					// Clearing sit_ptr lets the next situation be dequeued, but its first enemy

@@ -45,7 +45,6 @@ public class Security_ : EnemyGround
             // The collider is turned back on only after the push ends, so he cannot be hit again
             // while moving.
             bxCollider.enabled = true;
-            GameObject safe = transform.FindChild("security").FindChild("safe").gameObject;
             safe.renderer.enabled = false;
             head.renderer.enabled = false;
         }
