@@ -245,21 +245,21 @@ public class EnemyManager : MonoBehaviour {
 			sit_ptr = null;
 			enemy_ptr = 0;
             
-            int tmp;
+            int lvlNum;
             // A non-numeric lvl_ptr parses as 0, so the next level becomes "1".
-            int.TryParse(lvl_ptr, out tmp);
-            tmp++;
-            lvl_ptr = tmp.ToString();
+            int.TryParse(lvl_ptr, out lvlNum);
+            lvlNum++;
+            lvl_ptr = lvlNum.ToString();
 			CurQueue = new Queue<string> ();
 			// Levels 1 to 15 come from the file in order. After that a random level from 1 to 14
 			// is replayed, because the int Random.Range excludes 15, while lvl_ptr keeps counting
 			// 16, 17 and so on.
-			if (tmp <= 15) {
+			if (lvlNum <= 15) {
 				LoadCurQueue (Levels [lvl_ptr].sitList);
 			} else {
-				string tmp_lvl = Random.Range(1, 15).ToString();
-				LoadCurQueue (Levels[tmp_lvl].sitList);
-                Debug.Log(tmp_lvl);
+				string randomLvl = Random.Range(1, 15).ToString();
+				LoadCurQueue (Levels[randomLvl].sitList);
+                Debug.Log(randomLvl);
 			}
 			lvlEnded = false;
 		}

@@ -67,15 +67,15 @@ public class EventManager : MonoBehaviour {
         // "Next level: 4" and may save 4 as the highest level.
         EnemyManager.Instance.NextLevel ();
         PlayerController.Instance.hp = 0.1f;
-		int tmp;
-		int.TryParse(EnemyManager.Instance.lvl_ptr, out tmp);
-		if (tmp > PlayerPrefs.GetInt("PlayerLvl")) {
-			PlayerPrefs.SetInt("PlayerLvl", tmp);
+		int lvlNum;
+		int.TryParse(EnemyManager.Instance.lvl_ptr, out lvlNum);
+		if (lvlNum > PlayerPrefs.GetInt("PlayerLvl")) {
+			PlayerPrefs.SetInt("PlayerLvl", lvlNum);
 		}
         pLvl.gameObject.GetComponent<TextMesh>().text
-			= "Lvl: " + tmp + " / " + PlayerPrefs.GetInt("PlayerLvl");
+			= "Lvl: " + lvlNum + " / " + PlayerPrefs.GetInt("PlayerLvl");
         GameController.Instance.pauseMenuWdw.SetActive(true);
-        GameController.Instance.pauseTxt.text = "You Rock! Next level: " + tmp;
+        GameController.Instance.pauseTxt.text = "You Rock! Next level: " + lvlNum;
         // Resets to Started so the new level can be won the same way.
         lvlState = LevelState.Started;
 

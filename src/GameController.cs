@@ -33,7 +33,7 @@ public class GameController : MonoBehaviour
     // Private
     private int         LeftPart;
     private int         RightPart;
-    private Touches[]   tt;
+    private Touches[]   zoneTouches;
     private PlayerController player;
     private bool        player_block;
 
@@ -58,16 +58,16 @@ public class GameController : MonoBehaviour
         paused   = false;
         // Three slots, one per screen zone; FixateTouches writes to them by zone index, so the
         // count must stay three.
-        tt = new Touches[3];
+        zoneTouches = new Touches[3];
         for (int i = 0; i < 3; ++i)
         {
-            tt[i].dir       = TouchDirs.N;
-            tt[i].StartTime = 0;
-            tt[i].state     = TouchState.Undefined;
+            zoneTouches[i].dir       = TouchDirs.N;
+            zoneTouches[i].StartTime = 0;
+            zoneTouches[i].state     = TouchState.Undefined;
         }
-        tt[0].dir = TouchDirs.L;
-        tt[1].dir = TouchDirs.R;
-        tt[2].dir = TouchDirs.N;
+        zoneTouches[0].dir = TouchDirs.L;
+        zoneTouches[1].dir = TouchDirs.R;
+        zoneTouches[2].dir = TouchDirs.N;
         pauseTxt.text = "";
         // Both tutorial flags are cleared on every scene load, so the tutorial prompts can show
         // again after a restart.
@@ -145,31 +145,31 @@ public class GameController : MonoBehaviour
         for (int i = 0; i < Input.touches.Length; ++i)
         {
             Touch t = Input.touches[i];
-            int rect = -1;
+            int zone = -1;
             // A touch exactly on LeftPart or RightPart falls into the centre zone.
             if (t.position.x < LeftPart)
             {
-                rect = 0; // Left
+                zone = 0; // Left
             }
             else if (t.position.x > RightPart)
             {
-                rect = 1; // Right
+                zone = 1; // Right
             }
             else
             {
-                rect = 2;
+                zone = 2;
             }
-            // rect is always set to 0, 1 or 2 above, so this test always passes.
-            if (rect >= 0)
+            // zone is always set to 0, 1 or 2 above, so this test always passes.
+            if (zone >= 0)
             {
                 if (t.phase == TouchPhase.Began)
                 {
-                    tt[rect].StartTime = Time.time;
-                    tt[rect].state = TouchState.Started;
+                    zoneTouches[zone].StartTime = Time.time;
+                    zoneTouches[zone].state = TouchState.Started;
                 }
                 else if (t.phase == TouchPhase.Ended)
                 {
-                    tt[rect].state = TouchState.Ended;
+                    zoneTouches[zone].state = TouchState.Ended;
                 }
             }
         }
@@ -181,7 +181,7 @@ public class GameController : MonoBehaviour
         FixateTouches();
         // Holding both side zones at once blocks; Block and UnBlock are sent only on a change,
         // tracked by player_block.
-        if ((tt[0].state == TouchState.Started) && (tt[1].state == TouchState.Started))
+        if ((zoneTouches[0].state == TouchState.Started) && (zoneTouches[1].state == TouchState.Started))
         {
             if (!player_block)
             {
@@ -199,15 +199,15 @@ public class GameController : MonoBehaviour
 
             // Hits fire when a side touch is lifted, and the zone is reset so one lift gives only
             // one hit.
-            if (tt[0].state == TouchState.Ended)
+            if (zoneTouches[0].state == TouchState.Ended)
             {
                 player.HitL();
-                tt[0].state = TouchState.Undefined;
+                zoneTouches[0].state = TouchState.Undefined;
             }
-            if (tt[1].state == TouchState.Ended)
+            if (zoneTouches[1].state == TouchState.Ended)
             {
                 player.HitR();
-                tt[1].state = TouchState.Undefined;
+                zoneTouches[1].state = TouchState.Undefined;
             }
         }
     }
@@ -222,15 +222,15 @@ public class GameController : MonoBehaviour
         {
             FixateTouches();
             // Wait for long touches
-            int lTou = 0;
+            int longTouches = 0;
             for (int i = 0; i < 3; ++i)
             {
-                if (tt[i].state != TouchState.Undefined)
+                if (zoneTouches[i].state != TouchState.Undefined)
                 {
-                    float dT = Time.time - tt[i].StartTime;
+                    float dT = Time.time - zoneTouches[i].StartTime;
                     // While paused, any finished touch resumes the game and its state is left
                     // unchanged.
-                    if (tt[i].state == TouchState.Ended)
+                    if (zoneTouches[i].state == TouchState.Ended)
                     {   // touch finished
                         if (paused)
                         {
@@ -240,36 +240,36 @@ public class GameController : MonoBehaviour
                         {
                             if (dT < long_duration)
                             {
-                                if (tt[i].dir == TouchDirs.L)
+                                if (zoneTouches[i].dir == TouchDirs.L)
                                 {
                                     player.HitL();
                                 }
-                                else if (tt[i].dir == TouchDirs.R)
+                                else if (zoneTouches[i].dir == TouchDirs.R)
                                 {
                                     player.HitR();
                                 }
                             }
-                            else if (tt[i].dir == TouchDirs.N)
+                            else if (zoneTouches[i].dir == TouchDirs.N)
                             {   // pause by center long touch
                                 PauseGame();
                             }
-                            tt[i].state = TouchState.Undefined;
+                            zoneTouches[i].state = TouchState.Undefined;
                         }
                     }
                     else
                     {   // touch is indised
                         // Only side zones held for at least long_duration seconds count toward a
                         // block.
-                        if ((dT >= long_duration) && (tt[i].dir != TouchDirs.N))
+                        if ((dT >= long_duration) && (zoneTouches[i].dir != TouchDirs.N))
                         {
-                            ++lTou;
+                            ++longTouches;
                         }
                     }
                 }
             }
             // Block is entered here when exactly two zones are held long, and is not released
             // anywhere in this method.
-            if ((lTou == 2) && (!player_block))
+            if ((longTouches == 2) && (!player_block))
             {
                 player_block = true;
                 player.Block();

@@ -13,11 +13,11 @@ public class RestartLevel : MonoBehaviour {
         }
         else
         {
-            // After a loss it steps back one level; if lvl_ptr cannot be parsed a is 0, which
+            // After a loss it steps back one level; if lvl_ptr cannot be parsed lvlNum is 0, which
             // gives "-1".
-            int a;
-            int.TryParse(EnemyManager.Instance.lvl_ptr, out a);
-            GameStart.Instance.startLevel = (a - 1).ToString();
+            int lvlNum;
+            int.TryParse(EnemyManager.Instance.lvl_ptr, out lvlNum);
+            GameStart.Instance.startLevel = (lvlNum - 1).ToString();
         }
         GameController.Instance.PauseGame();
 		Application.LoadLevel(Application.loadedLevel); 
